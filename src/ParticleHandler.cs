@@ -38,7 +38,7 @@ public class ParticleHandler : MonoBehaviour
         ParticleHandler.Instance = this;
     }
 
-    public void ShowParticles(ParticleHandler.sprites spr, int Amount, Vector2 Pos, Transform Target, float Delay = 0f)
+    public void ShowParticles(ParticleHandler.sprites spr, int Amount, Vector2 Pos, Transform Target = null, float Delay = 0f)
     {
         base.StartCoroutine(this.PlayParticles(spr, Amount, Pos, Target, Delay));
     }

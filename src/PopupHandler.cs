@@ -347,7 +347,7 @@ public class PopupHandler : MonoBehaviour
                 this.PresentStars[i].SetActive(false);
             }
         }
-        if (ID == PresentHandler.PresentIds.Gold1)
+        if (ID == PresentHandler.PresentIds.Gold)
         {
             this.SetDoubleGold();
         }
