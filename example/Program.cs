@@ -123,5 +123,7 @@ public static class Program
         foreach (Text text in UnityEngine.Object.FindObjectsOfType(typeof(Text), false))
             if (text.enabled && text.text.Length > 0) Console.WriteLine(text.name + ": " + text.text);
         Console.WriteLine("shown: " + string.Join(", ", Scenes.Watched.Where(go => go != null && go.activeInHierarchy).Select(go => go.name)));
+        if (ClawHandler.Instance != null)
+            Console.WriteLine("camera at " + Camera.main.transform.position + ", claw at " + ClawHandler.Instance.ClawBase.position);
     }
 }
