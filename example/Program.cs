@@ -123,7 +123,10 @@ public static class Program
         foreach (Text text in UnityEngine.Object.FindObjectsOfType(typeof(Text), false))
             if (text.enabled && text.text.Length > 0) Console.WriteLine(text.name + ": " + text.text);
         Console.WriteLine("shown: " + string.Join(", ", Scenes.Watched.Where(go => go != null && go.activeInHierarchy).Select(go => go.name)));
-        if (ClawHandler.Instance != null)
-            Console.WriteLine("camera at " + Camera.main.transform.position + ", claw at " + ClawHandler.Instance.ClawBase.position);
+        if (ClawHandler.Instance == null) return;
+        Vector3 camera = Camera.main.transform.position;
+        Console.WriteLine("camera at " + camera + ", claw at " + ClawHandler.Instance.ClawBase.position);
+        Console.WriteLine("items in view: " + string.Join(" ", UnityEngine.Object.FindObjectsOfType(typeof(Item), false)
+            .Select(item => ((Item)item).transform.position).Where(p => Math.Abs(p.x - camera.x) < 8)));
     }
 }

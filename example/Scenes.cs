@@ -48,7 +48,7 @@ public static class Scenes
         var ads = Make("Ads");
         ads.AddComponent<AdsHandler>();
         ads.AddComponent<VideoAdHandler>();
-        Add<CG_IAP_Controller>("IAP");
+        Add<CG_IAP_Controller>("IAP").gameObject.AddComponent<CG_IAP_Shop>();
         Add<GameManager>("GameManager");
 
         // RandomEvents wakes before SoundManager, whose Awake reads it.
@@ -213,10 +213,9 @@ public static class Scenes
         popups.PresentSpawnTransform = Add<ObjectRotater>("PresentSpawnTransform", root).transform;
         popups.PresentSpawnTransform.GetComponent<ObjectRotater>().DeactivateOnStart = false;
 
-        // The shop: its handlers and one button per store product, named after the product.
+        // The shop: its handler and one button per store product, named after the product.
         popups.IapMenuPopup = Make("IapMenuPopup", root);
         popups.IapMenuPopup.AddComponent<ShopHandler>();
-        popups.IapMenuPopup.AddComponent<CG_IAP_Shop>();
         foreach (CG_IAP_Shop.IAP_Items product in Enum.GetValues(typeof(CG_IAP_Shop.IAP_Items)))
         {
             var button = Add<CG_IAP_ShopButton>(product.ToString(), popups.IapMenuPopup.transform);
