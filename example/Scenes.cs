@@ -295,9 +295,10 @@ public static class Scenes
         var stick = Make("Joystick");
         claw.JoystickStates = new[] { Make("JoystickLeft", stick.transform), Make("JoystickIdle", stick.transform), Make("JoystickRight", stick.transform) };
 
-        var floor = Make("Floor", null, new Vector3(-19, 0, 0));
+        // One floor under the machine, the belt and the running ground.
+        var floor = Make("Floor", null, new Vector3(-20, -0.2f, 0));
         floor.tag = "Floor";
-        floor.AddComponent<BoxCollider>().size = new Vector3(6, 0.2f, 4);
+        floor.AddComponent<BoxCollider>().size = new Vector3(70, 0.2f, 8);
     }
 
     static BackgroundClouds Drifter(string name, Vector3 move, bool canSpawn)
