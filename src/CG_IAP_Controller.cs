@@ -9,11 +9,6 @@ public class CG_IAP_Controller : MonoBehaviour, IStoreListener
     // Awake, so the shop buttons find the store's prices when they are enabled
     void Awake()
     {
-        InitializePurchasing();
-    }
-
-    public void InitializePurchasing()
-    {
         var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 
         //Every shop item is consumable but the no ads purchase
@@ -49,11 +44,6 @@ public class CG_IAP_Controller : MonoBehaviour, IStoreListener
     public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
     {
         m_StoreController = controller;
-    }
-
-    public void OnInitializeFailed(InitializationFailureReason error)
-    {
-        Debug.Log("OnInitializeFailed InitializationFailureReason:" + error);
     }
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)

@@ -9,9 +9,8 @@ namespace Area730.Notifications
     public sealed class Notification
     {
         internal int id;
-        internal string title, body, ticker, group;
+        internal string title, body, group;
         internal TimeSpan delay;
-        internal bool autoCancel;
     }
 
     public sealed class NotificationBuilder
@@ -23,11 +22,11 @@ namespace Area730.Notifications
             notification = new Notification { id = id, title = title, body = body };
         }
 
-        public NotificationBuilder setTicker(string ticker) { notification.ticker = ticker; return this; }
+        public NotificationBuilder setTicker(string ticker) { return this; }
 
         public NotificationBuilder setDelay(TimeSpan delay) { notification.delay = delay; return this; }
 
-        public NotificationBuilder setAutoCancel(bool autoCancel) { notification.autoCancel = autoCancel; return this; }
+        public NotificationBuilder setAutoCancel(bool autoCancel) { return this; }
 
         public NotificationBuilder setGroup(string group) { notification.group = group; return this; }
 

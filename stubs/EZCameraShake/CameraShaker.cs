@@ -48,8 +48,8 @@ namespace EZCameraShake
 
     public class CameraShakeInstance
     {
-        public float Magnitude;
-        public float Roughness;
+        readonly float magnitude, roughness;
+
         public float ScaleMagnitude = 1;
         public bool DeleteOnInactive = true;
 
@@ -61,8 +61,8 @@ namespace EZCameraShake
         /// <summary>One shake: it fades in over fadeInTime, then out over fadeOutTime.</summary>
         public CameraShakeInstance(float magnitude, float roughness, float fadeInTime, float fadeOutTime)
         {
-            Magnitude = magnitude;
-            Roughness = roughness;
+            this.magnitude = magnitude;
+            this.roughness = roughness;
             this.fadeOutTime = fadeOutTime;
             oneShot = true;
             StartFadeIn(fadeInTime);
@@ -71,8 +71,8 @@ namespace EZCameraShake
         /// <summary>A lasting shake: it runs until it is faded out.</summary>
         public CameraShakeInstance(float magnitude, float roughness)
         {
-            Magnitude = magnitude;
-            Roughness = roughness;
+            this.magnitude = magnitude;
+            this.roughness = roughness;
             DeleteOnInactive = false;
         }
 
@@ -102,8 +102,8 @@ namespace EZCameraShake
                 fade = fadeOutTime > 0 ? Mathf.Max(0, fade - dt / fadeOutTime) : 0;
                 Ended = fade <= 0;
             }
-            tick += dt * Roughness;
-            float strength = Magnitude * ScaleMagnitude * fade * 0.1f;
+            tick += dt * roughness;
+            float strength = magnitude * ScaleMagnitude * fade * 0.1f;
             return new Vector3(Mathf.Sin(tick * 1.3f), Mathf.Sin(tick * 1.7f + 1), Mathf.Sin(tick * 2.3f + 2)) * strength;
         }
     }

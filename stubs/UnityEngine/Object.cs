@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return o != null; }
-
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 
         public override int GetHashCode() { return base.GetHashCode(); }
@@ -173,8 +171,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return activeSelfFlag; } }
 
         public bool activeInHierarchy
@@ -281,8 +277,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Engine.EnabledChanged(mb);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
+    public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationZ = 64 }
 
     public sealed class Rigidbody : Component
     {
@@ -35,7 +35,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Vector3 center;
 
         internal abstract Vector3 Size { get; }
 
@@ -45,9 +44,8 @@ namespace UnityEngine
             Vector3 scale = transform.lossyScale;
             Vector3 half = Vector3.Scale(Size, scale) / 2;
             half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
-            Vector3 middle = transform.position + transform.rotation * Vector3.Scale(center, scale);
-            min = middle - half;
-            max = middle + half;
+            min = transform.position - half;
+            max = transform.position + half;
         }
     }
 
@@ -70,7 +68,6 @@ namespace UnityEngine
     public struct JointMotor
     {
         public float targetVelocity;
-        public float force;
     }
 
     /// <summary>Keeps its motor; the finger's turning is left to the scene.</summary>

@@ -7,16 +7,13 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable }
 
-    public enum InitializationFailureReason { PurchasingUnavailable }
-
     public enum PurchaseFailureReason { PaymentDeclined }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public sealed class ProductDefinition
     {
         public string id { get; internal set; }
-        public ProductType type { get; internal set; }
     }
 
     public sealed class ProductMetadata
@@ -56,8 +53,6 @@ namespace UnityEngine.Purchasing
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
 
-        void OnInitializeFailed(InitializationFailureReason error);
-
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 
         void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
@@ -76,7 +71,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, type = type } });
+            products.all.Add(new Product { definition = new ProductDefinition { id = id } });
             return this;
         }
     }
