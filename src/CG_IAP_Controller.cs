@@ -22,23 +22,10 @@ public class CG_IAP_Controller : MonoBehaviour, IStoreListener
 
     public void BuyProductID(string productId)
     {
-        if (m_StoreController == null)
-        {
-            Debug.Log("BuyProductID FAIL. Not initialized.");
-            return;
-        }
-
         Product product = m_StoreController.products.WithID(productId);
 
-        if (product != null && product.availableToPurchase)
-        {
-            Debug.Log(string.Format("Purchasing product: '{0}'", product.definition.id));
-            m_StoreController.InitiatePurchase(product);
-        }
-        else
-        {
-            Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
-        }
+        Debug.Log(string.Format("Purchasing product: '{0}'", product.definition.id));
+        m_StoreController.InitiatePurchase(product);
     }
 
     public void OnInitialized(IStoreController controller, IExtensionProvider extensions)

@@ -200,6 +200,6 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 
         /// <summary>Both bounds included.</summary>
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + generator.Next(1 << 24) / (float)((1 << 24) - 1) * (max - min); }
     }
 }

@@ -25,7 +25,6 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; internal set; }
         public ProductMetadata metadata { get; } = new ProductMetadata();
-        public bool availableToPurchase { get { return true; } }
     }
 
     public sealed class ProductCollection
