@@ -163,13 +163,13 @@ public static class Scenes
 
         Add<NotificationsHandler>("NotificationsHandler");
         var modes = BuildModes();
-        BuildClaw(modes);
+        var claw = BuildClaw(modes);
         Add<ShareHandler>("ShareHandler");
 
         // Decoration: a camera that renders once, and shakes by distance and in a trigger zone.
         Add<Camera>("RenderOnceCamera").gameObject.AddComponent<RenderOnce>();
         var near = Add<ShakeByDistance>("ShakeByDistance", null, new Vector3(-40, 2, 0));
-        near.Player = modes.ClawHolder.GetComponentsInChildren<ClawItemTrigger>()[0].gameObject;
+        near.Player = claw.ClawBase.gameObject;
         near.Distance = 5;
         var zone = Add<ShakeOnTrigger>("ShakeZone", null, new Vector3(0, 3.5f, 0));
         zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -178,7 +178,7 @@ public static class Scenes
         Add<ScreenFader>("ScreenFader");
         FillAll();
 
-        foreach (Component c in new Component[] { popups, FindFirst<TutorialHandler>(), FindFirst<GameManager>(), FindFirst<ClawHandler>(),
+        foreach (Component c in new Component[] { popups, FindFirst<TutorialHandler>(), FindFirst<GameManager>(), claw,
             events, items, puzzle, FindFirst<ShopHandler>() })
             foreach (FieldInfo f in c.GetType().GetFields())
                 if (f.FieldType == typeof(GameObject) && (c != popups || f.Name.Contains("Pop") || f.Name == "SelectGameMode"))
@@ -271,7 +271,7 @@ public static class Scenes
     }
 
     /// <summary>The claw: a steered top, a bottom that goes down and up, and a base that catches.</summary>
-    static void BuildClaw(GameModeHandler modes)
+    static ClawHandler BuildClaw(GameModeHandler modes)
     {
         modes.ClawHolder = Make("ClawHolder", null, modes.ClawSpawn_Machine.position).transform;
         var claw = Add<ClawHandler>("ClawTop", modes.ClawHolder);
@@ -299,6 +299,7 @@ public static class Scenes
         var floor = Make("Floor", null, new Vector3(-20, -0.2f, 0));
         floor.tag = "Floor";
         floor.AddComponent<BoxCollider>().size = new Vector3(70, 0.2f, 8);
+        return claw;
     }
 
     static BackgroundClouds Drifter(string name, Vector3 move, bool canSpawn)
