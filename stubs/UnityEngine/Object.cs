@@ -160,8 +160,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>Every object carries a RectTransform here, so UI and 3D objects are alike.</summary>
         public GameObject(string name)
         {
