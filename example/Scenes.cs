@@ -166,7 +166,7 @@ public static class Scenes
         var claw = BuildClaw(modes);
         Add<ShareHandler>("ShareHandler");
 
-        // Decoration: a camera that renders once, and shakes by distance and in a trigger zone.
+        // Decoration: a camera that renders once, shakes by distance and in a trigger zone, and an image that swaps its sprite.
         Add<Camera>("RenderOnceCamera").gameObject.AddComponent<RenderOnce>();
         var near = Add<ShakeByDistance>("ShakeByDistance", null, new Vector3(-40, 2, 0));
         near.Player = claw.ClawBase.gameObject;
@@ -175,6 +175,7 @@ public static class Scenes
         zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         zone.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 
+        Add<Image>("SwapDecoration").gameObject.AddComponent<SpriteSwap>().sprites = new[] { Blank<Sprite>("Decoration0"), Blank<Sprite>("Decoration1") };
         Add<ScreenFader>("ScreenFader");
         FillAll();
 
@@ -320,7 +321,8 @@ public static class Scenes
     static itemClass Kind(ItemsHandler.ItemTypes type, string name, int seconds, int gold, int rareness)
     {
         var prefab = new GameObject(type.ToString()) { tag = "Item" };
-        prefab.AddComponent<Item>().ItemType = type;
+        // The running egg is an egg that walks: it is spawned as WalkingEgg3D and collected as an Egg.
+        prefab.AddComponent<Item>().ItemType = type == ItemsHandler.ItemTypes.WalkingEgg3D ? ItemsHandler.ItemTypes.Egg : type;
         var capsule = prefab.AddComponent<CapsuleCollider>();
         capsule.radius = 0.4f;
         capsule.height = 1;
@@ -346,7 +348,9 @@ public static class Scenes
     static Image SwapButton(string name, Transform parent)
     {
         var image = Add<Image>(name, parent);
-        image.gameObject.AddComponent<SpriteSwap>().sprites = new[] { Blank<Sprite>(name + "_Off"), Blank<Sprite>(name + "_On") };
+        var swap = image.gameObject.AddComponent<SpriteSwap>();
+        swap.sprites = new[] { Blank<Sprite>(name + "_Off"), Blank<Sprite>(name + "_On") };
+        swap.EndlessSwamp = false;
         image.gameObject.AddComponent<UIScaler>();
         return image;
     }

@@ -146,7 +146,8 @@ public class NotificationsHandler : MonoBehaviour {
     /// </summary>
     private void OnApplicationFocus(bool hasFocus) {
         if (hasFocus) {
-            CancelAllNotifications();
+            AndroidNotifications.cancelAll();
+            AndroidNotifications.clearAll();
         }
     }
 

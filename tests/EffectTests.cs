@@ -44,12 +44,11 @@ public class EffectTests : GameTest
         Assert.Equal(Vector3.one, piece.transform.localScale);
         Assert.False(piece.GetComponent<UIScaler>().enabled);
 
-        Image button = First<SettingsMenu>().Btn_AudioON;
-        button.transform.parent.gameObject.SetActive(true);
+        Image decoration = Object.FindObjectsOfType(typeof(SpriteSwap), false).Cast<SpriteSwap>().First(s => s.name == "SwapDecoration").GetComponent<Image>();
         Run("frames 2");
-        button.sprite = null;
+        decoration.sprite = null;
         Run("frames 310");
-        Assert.Contains(button.sprite, button.GetComponent<SpriteSwap>().sprites);
+        Assert.Contains(decoration.sprite, decoration.GetComponent<SpriteSwap>().sprites);
 
         Transform spinner = PopupHandler.Instance.PresentSpawnTransform;
         Vector3 angles = spinner.eulerAngles;

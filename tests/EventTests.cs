@@ -15,7 +15,7 @@ public class EventTests : GameTest
     }
 
     [Fact]
-    public void RunningModeSpawnsEggsThatWalkToAPointAndAreReplaced()
+    public void RunningModeSpawnsEggsThatWalkToAPointAndACaughtOneIsCollectedAndReplaced()
     {
         Start();
         Run("click PopupHandler.HideMainMenuPopup", "click GameModeHandler.SwitchToRunning");
@@ -30,9 +30,12 @@ public class EventTests : GameTest
             Vector3 way = p.transform.position - start;
             return Vector3.Distance(way / way.magnitude, step / step.magnitude) < 0.01f;
         });
-        walkers[0].RemoveItem(true);
-        Run("frames 2");
+        Grab();
+        Assert.True(ItemSlotsHandler.Instance.ItemSlots[0].HasItem);
+        Assert.True(PopupHandler.Instance.ItemPopup.activeSelf);
         Assert.Equal(3, walkers.Count(w => w != null));
+        Run("click PopupHandler.HideItemPopup", "click ClawHandler.Grab", "frames 30");
+        Assert.True(ClawHandler.Instance.ClawBase.position.y < 3);
     }
 
     [Fact]

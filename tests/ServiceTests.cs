@@ -19,6 +19,8 @@ public class ServiceTests : GameTest
         Assert.True(sound.Muted);
         Assert.Equal(0, sound.Sound_Music.volume + sound.BonusSound_Music.volume);
         Assert.False(sound.Sound_MoveClaw.enabled);
+        PopupHandler.Instance.SettingsMenuPop.SetActive(true);
+        Run("frames 600");
         Assert.Equal(Settings.Btn_AudioOFF.GetComponent<SpriteSwap>().sprites[1], Settings.Btn_AudioOFF.sprite);
         Assert.True(Settings.Btn_AudioOFF.GetComponent<UIScaler>().enabled);
         Assert.DoesNotContain("Sound:", After(() => Run("click ShopHandler.WatchVideoForGold", "frames 30")));
@@ -32,7 +34,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void PauseSchedulesTheRemindersStillToComeAndResumeClearsThem()
+    public void EachPauseSchedulesTheRemindersStillToComeAndResumeClearsThem()
     {
         Start();
         ItemSlotsHandler.Instance.AddItemToSlot(ItemsHandler.ItemTypes.RareEgg);
@@ -43,6 +45,10 @@ public class ServiceTests : GameTest
         Assert.Contains("Notification 12 scheduled in 23:59:5", paused);
         Assert.DoesNotContain("Notification 3 ", paused);
         Assert.Contains(" cancelled", After(() => Run("resume")));
+        Run("frames 30");
+        string again = After(() => Run("pause"));
+        foreach (int id in new[] { 0, 11, 12 }) Assert.Contains("Notification " + id + " scheduled", again);
+        Run("resume");
 
         Run("click SettingsMenu.SetNotifications true");
         Assert.Equal(Settings.Btn_NotificationsNo.GetComponent<SpriteSwap>().sprites[1], Settings.Btn_NotificationsNo.sprite);
