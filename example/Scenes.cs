@@ -225,7 +225,7 @@ public static class Scenes
             button.PurchasedText = Label(product + "_Bought", button.transform, "BOUGHT").gameObject;
         }
 
-        // The settings menu's four buttons swap between an off and an on sprite.
+        // The settings menu's four buttons hold an off and an on sprite; SettingsMenu picks the one shown.
         popups.SettingsMenuPop = Make("SettingsMenuPop", root);
         var settings = popups.SettingsMenuPop.AddComponent<SettingsMenu>();
         settings.Btn_AudioON = SwapButton("Btn_AudioON", settings.transform);
