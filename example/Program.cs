@@ -60,6 +60,9 @@ public static class Program
             case "key":
                 Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                 break;
+            case "tap":
+                Engine.Tap(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0));
+                break;
             case "axis":
                 Engine.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
                 break;

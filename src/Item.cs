@@ -83,12 +83,11 @@ public class Item : MonoBehaviour
 		{
 			if (Input.GetMouseButtonDown(0))
 			{
-				// The tap is tested with a 2D raycast, so it only reaches ItemCollider if that
-				// collider is a 2D one.
-				Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				RaycastHit2D hit = Physics2D.Raycast(mousePos, Vector2.zero);
+				// The tap is tested with a ray from the camera, so it reaches the 3D ItemCollider.
+				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+				RaycastHit hit;
 
-				if(hit.collider != null && hit.collider == ItemCollider)
+				if(Physics.Raycast(ray, out hit) && hit.collider == ItemCollider)
 				{
 					ItemTapped++;
 					// Pays between half and just under GoldRewardMax, e.g. 20 gives 10 to 19; a
@@ -143,9 +142,9 @@ public class Item : MonoBehaviour
 
 		if(GameModeHandler.Instance.CurrentGameMode == GameModeHandler.GameModes.Running)
 		{
-			// The second assignment replaces the first, so only Z rotation ends up frozen.
+			// X and Z rotation are both frozen, so the item cannot tip over.
 			ItemRigidBody.constraints = RigidbodyConstraints.FreezeRotationX;
-			ItemRigidBody.constraints = RigidbodyConstraints.FreezeRotationZ;
+			ItemRigidBody.constraints |= RigidbodyConstraints.FreezeRotationZ;
 		}
 
 		ItemIsCollected = false;
@@ -268,7 +267,7 @@ public class Item : MonoBehaviour
 		{
 			GameManager.Instance.AddDiamond(1);
 			PopupHandler.Instance.ShowPresentPopup(PresentHandler.PresentIds.Diamond, "1 Diamond!");
-			ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Diamond, Random.Range(10,15), PopupHandler.Instance.PresentPopup_Image.rectTransform.position, GameManager.Instance.UI_Gold);
+			ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Diamond, Random.Range(10,15), PopupHandler.Instance.PresentPopup_Image.rectTransform.position, GameManager.Instance.UI_Diamond);
 			SoundManager.Instance.playSingleShot(SoundManager.Instance.Sound_GetDiamonds);
 			RemoveItem();
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using WelbeVel.Common;
@@ -333,9 +334,9 @@ public class ItemsHandler : MonoBehaviour
 
 		// store as a Vector3
 		Vector3 result = new Vector3(
-			float.Parse(sArray[0]),
-			float.Parse(sArray[1]),
-			float.Parse(sArray[2]));
+			float.Parse(sArray[0], CultureInfo.InvariantCulture),
+			float.Parse(sArray[1], CultureInfo.InvariantCulture),
+			float.Parse(sArray[2], CultureInfo.InvariantCulture));
 		return result;
 	}
 	public void PayDiamondsToResetmachine()

@@ -26,9 +26,13 @@ public class LibraryHandler : MonoBehaviour {
     /// Opens the album at page 1 for the given rareness.
     /// </summary>
     public void ShowPresents(int Rareness) {
-        CurrentRareness = Rareness;
-
         ShowPage(1);
+
+        // ShowPage sets rareness 1, so outside the tutorial the asked album is loaded after it.
+        if (!TutorialHandler.Instance.Tutorial) {
+            CurrentRareness = Rareness;
+            LoadPresents(CurrentRareness);
+        }
     }
 
     public void ShowPage(int Page) {

@@ -30,12 +30,13 @@ public class Particle : MonoBehaviour
     }
 
     /// <summary>
-    /// Must run before reuse: it restores full alpha and the initial speed, and caches Tr, which
-    /// Update and Disable rely on.
+    /// Must run before reuse: it restores full alpha and the initial speed, clears the rotation,
+    /// and caches Tr, which Update and Disable rely on.
     /// </summary>
     public void Reset()
     {
         this.Tr = base.GetComponent<RectTransform>();
+        this.Tr.eulerAngles = Vector3.zero;
         this.col = this.img.color;
         this.col.a = 1f;
         this.img.color = this.col;
@@ -70,7 +71,7 @@ public class Particle : MonoBehaviour
             {
                 this.SpeedFloat = this.Speed / 20f;
             }
-            this.Tr.Translate(this.Tr.up * (this.SpeedFloat * 100f) * Time.deltaTime);
+            this.Tr.Translate(Vector3.up * (this.SpeedFloat * 100f) * Time.deltaTime);
             if (this.Target == null)
             {
                 // Gravity grows by 25 per second and is subtracted from y every frame, so the fall

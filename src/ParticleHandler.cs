@@ -78,10 +78,9 @@ public class ParticleHandler : MonoBehaviour
                 {
                     this.Particles[this.CurrentParticle].img.sprite = this.Puzzle;
                 }
-                // The angle comes from the pool index rather than i, so with Amount 15 and
-                // CurrentParticle 3 the particle turns 24*4 = 96 degrees plus a random offset of
-                // -10 to 9.
-                this.Particles[this.CurrentParticle].Tr.Rotate(0f, 0f, num * (float)(this.CurrentParticle + 1) + (float)UnityEngine.Random.Range(-10, 10));
+                // The angle comes from the burst index i, so with Amount 15 the fourth particle
+                // turns 24*4 = 96 degrees plus a random offset of -10 to 9.
+                this.Particles[this.CurrentParticle].Tr.Rotate(0f, 0f, num * (float)(i + 1) + (float)UnityEngine.Random.Range(-10, 10));
                 this.Particles[this.CurrentParticle].gameObject.SetActive(true);
                 this.CurrentParticle++;
             }

@@ -199,7 +199,7 @@ public class PresentHandler : MonoBehaviour
 
         FirebaseAnalytics.LogEvent("Ads",new Parameter("Reward_video", "double diamond from grabbed diamond"));
 
-        ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Diamond, Random.Range(10, 15), PopupHandler.Instance.PresentPopup_Image.rectTransform.position, GameManager.Instance.UI_Gold);
+        ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Diamond, Random.Range(10, 15), PopupHandler.Instance.PresentPopup_Image.rectTransform.position, GameManager.Instance.UI_Diamond);
         SoundManager.Instance.playSingleShot(SoundManager.Instance.Sound_GetDiamonds);
     }
 

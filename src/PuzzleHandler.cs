@@ -127,6 +127,7 @@ public class PuzzleHandler : MonoBehaviour
         {
             PlayerPrefs.SetInt("Puzzle_1_Piece_" + i + "_Collected", 0);
         }
+        CheckPuzzle();
 
         // The amount is also written into the popup text below; change both together.
         GameManager.Instance.AddGold(500);

@@ -5,10 +5,11 @@ public class ShakeOnTrigger : MonoBehaviour
 	private EZCameraShake.CameraShakeInstance _shakeInstance;
 
 	void Start () {
-		// Faded out at once, so nothing shakes until a Player-tagged collider enters.
+		// Faded out at once, so nothing shakes until a Player-tagged collider enters; kept while
+		// inactive so each entry fades it in again.
 		_shakeInstance = EZCameraShake.CameraShaker.Instance.StartShake(2, 15, 2);
 		_shakeInstance.StartFadeOut(0);
-		_shakeInstance.DeleteOnInactive = true;
+		_shakeInstance.DeleteOnInactive = false;
 	}
 
 	void OnTriggerEnter(Collider c)

@@ -107,6 +107,10 @@ public class ShareHandler : MonoBehaviour
         RenderTexture.active = null; // added to avoid errors
 
         byte[] imageBytes = tex2d.EncodeToPNG();
+        // Each share makes its own textures, so they are freed once the PNG is encoded.
+        Destroy(tex);
+        Destroy(screenImage);
+        Destroy(tex2d);
 
 		System.IO.File.WriteAllBytes(filePath, imageBytes);
 

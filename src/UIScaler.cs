@@ -101,6 +101,7 @@ public class UIScaler : MonoBehaviour {
 		}
 		TR.localScale = ls;
 		Pulse_5 = true;
+		Pulse_Single = false;
 		tim = 0;
 		enabled = true;
 	}

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -85,7 +86,7 @@ public class ClawTests : GameTest
     }
 
     [Fact]
-    public void APuzzleEggGivesAPieceAndALootCrateTakesASlot()
+    public void APuzzleEggGivesAPieceALootCrateTakesASlotAndAPiggyBankPaysForTaps()
     {
         Start();
         Run("click PopupHandler.HideMainMenuPopup", "click GameModeHandler.SwitchToMachine", "frames 10");
@@ -99,6 +100,18 @@ public class ClawTests : GameTest
         OnlyItem(ItemsHandler.ItemTypes.LootCrate);
         Grab();
         Assert.Equal(ItemsHandler.ItemTypes.LootCrate, ItemSlotsHandler.Instance.ItemSlots[0].Item.ItemType);
+
+        Run("click PopupHandler.HideItemPopup");
+        Item piggy = OnlyItem(ItemsHandler.ItemTypes.PiggyBank);
+        Grab();
+        Assert.True(Claw.Txt_TapMe.activeSelf);
+        Vector3 tap = Camera.main.WorldToScreenPoint(piggy.transform.position);
+        int gold = GameManager.Instance.Gold;
+        Run(FormattableString.Invariant($"tap {tap.x} {tap.y}"), "frames 1");
+        Assert.InRange(GameManager.Instance.Gold - gold, 30, 59);
+        for (int i = 1; i < piggy.MaxTaps; i++) Run(FormattableString.Invariant($"tap {tap.x} {tap.y}"), "frames 1");
+        Assert.True(piggy == null);
+        Assert.False(Claw.Txt_TapMe.activeSelf);
     }
 
     [Fact]

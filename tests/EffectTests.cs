@@ -21,6 +21,8 @@ public class EffectTests : GameTest
         var flying = ParticleHandler.Instance.Particles.Where(p => p.gameObject.activeSelf).ToList();
         Assert.Equal(5, flying.Count);
         Assert.All(flying, p => Assert.Equal(ParticleHandler.Instance.Gold, p.img.sprite));
+        // Each flies along its own up.
+        Assert.All(flying, p => Assert.Equal(p.transform.up, (p.transform.position - new Vector3(100, 100, 0)) / Vector3.Distance(p.transform.position, new Vector3(100, 100, 0))));
         Run("frames 32");
         float far = Vector3.Distance(flying[0].transform.position, gold.position);
         Run("frames 30");
@@ -101,6 +103,8 @@ public class EffectTests : GameTest
         Run("click GameModeHandler.SwitchToConveyor", "frames 120");
         Assert.NotEqual(Vector3.zero, camera.localPosition);
         Run("click GameModeHandler.SwitchToRunning", "frames 240");
+        Assert.NotEqual(Vector3.zero, camera.localPosition);
+        Run("click GameModeHandler.SwitchToConveyor", "frames 240");
         Assert.NotEqual(Vector3.zero, camera.localPosition);
         Run("click GameModeHandler.SwitchToMachine", "frames 240");
         Assert.Equal(Vector3.zero, camera.localPosition);

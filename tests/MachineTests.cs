@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -29,7 +30,10 @@ public class MachineTests : GameTest
         Run("click PopupHandler.HideMainMenuPopup", "click GameModeHandler.SwitchToMachine", "click ClawHandler.Grab", "frames 300");
         var saved = Machine.ItemsInMachine.Where(i => i != null).Select(i => i.ItemType + " " + i.transform.position).OrderBy(s => s).ToArray();
         Assert.Equal(19, saved.Length);
-        Start();
+        // A device whose numbers take a decimal comma reads the saved positions the same.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Start(); } finally { CultureInfo.CurrentCulture = culture; }
         var loaded = Machine.ItemsInMachine.Select(i => i.ItemType + " " + i.transform.position).OrderBy(s => s).ToArray();
         Assert.Equal(saved, loaded);
     }

@@ -27,6 +27,8 @@ public class RewardTests : GameTest
         Run("click LibraryHandler.ShowPage 4");
         Assert.Equal(PresentHandler.PresentIds.Acorn, shown[0].PresentId);
         Assert.True(shown.All(p => p.PresentRawImage.enabled));
+        Run("click LibraryHandler.ShowPage 1", "click LibraryHandler.ShowPresents 2");
+        Assert.Equal(PresentHandler.PresentIds.Acorn, shown[0].PresentId);
     }
 
     [Fact]

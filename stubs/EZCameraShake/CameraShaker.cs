@@ -100,8 +100,8 @@ namespace EZCameraShake
             else if (fade > 0)
             {
                 fade = fadeOutTime > 0 ? Mathf.Max(0, fade - dt / fadeOutTime) : 0;
-                Ended = fade <= 0;
             }
+            Ended = !sustain && fade <= 0;
             tick += dt * roughness;
             float strength = magnitude * ScaleMagnitude * fade * 0.1f;
             return new Vector3(Mathf.Sin(tick * 1.3f), Mathf.Sin(tick * 1.7f + 1), Mathf.Sin(tick * 2.3f + 2)) * strength;

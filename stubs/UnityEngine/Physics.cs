@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics, kept plain: rigidbodies move by their velocity (forces with mass
 // and drag, no gravity, no collision response), colliders are boxes in world space, and after each
-// fixed step overlapping pairs where one side is a trigger get OnTriggerEnter/Stay/Exit.
+// fixed step overlapping pairs where one side is a trigger get OnTriggerEnter/Stay/Exit; a ray
+// runs along z and hits the nearest box it passes through.
 using System;
 using System.Collections.Generic;
 
@@ -78,23 +79,47 @@ namespace UnityEngine
 
     public class Collider2D : Component { }
 
-    public struct RaycastHit2D
+    public struct Ray
     {
-        public Collider2D collider;
-        public Vector2 point;
-    }
+        public Vector3 origin;
+        public Vector3 direction;
 
-    public static class Physics2D
-    {
-        /// <summary>There is no 2D physics world here, so a ray hits nothing.</summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
+        public Ray(Vector3 origin, Vector3 direction)
         {
-            return default(RaycastHit2D);
+            this.origin = origin;
+            this.direction = direction;
         }
     }
 
-    internal static class Physics
+    public struct RaycastHit
     {
+        public Collider collider;
+        public Vector3 point;
+    }
+
+    public static class Physics
+    {
+        /// <summary>A ray along +z from the camera: the nearest enabled box in front that holds its x and y.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            hitInfo = default(RaycastHit);
+            Vector3 o = ray.origin;
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                {
+                    if (!(c is Collider col) || !col.enabled || col.destroyed) continue;
+                    col.WorldBox(out Vector3 min, out Vector3 max);
+                    if (o.x < min.x || o.x > max.x || o.y < min.y || o.y > max.y || max.z < o.z) continue;
+                    float z = Math.Max(min.z, o.z);
+                    if (hitInfo.collider == null || z < hitInfo.point.z)
+                        hitInfo = new RaycastHit { collider = col, point = new Vector3(o.x, o.y, z) };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         internal static void Clear() { touching.Clear(); }

@@ -83,7 +83,7 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object { }
 
-    /// <summary>The main camera is the first active one tagged MainCamera; screen points are a fixed mapping.</summary>
+    /// <summary>The main camera is the first active one tagged MainCamera; it looks along +z, screen points are a fixed mapping around it.</summary>
     public sealed class Camera : Behaviour
     {
         const float PixelsPerUnit = 50;
@@ -105,12 +105,19 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            return new Vector3(position.x * PixelsPerUnit + Screen.width / 2, position.y * PixelsPerUnit + Screen.height / 2, position.z);
+            Vector3 p = position - transform.position;
+            return new Vector3(p.x * PixelsPerUnit + Screen.width / 2, p.y * PixelsPerUnit + Screen.height / 2, p.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return new Vector3((position.x - Screen.width / 2) / PixelsPerUnit, (position.y - Screen.height / 2) / PixelsPerUnit, position.z);
+            return transform.position + new Vector3((position.x - Screen.width / 2) / PixelsPerUnit, (position.y - Screen.height / 2) / PixelsPerUnit, position.z);
+        }
+
+        /// <summary>The camera looks along +z: the ray starts at the screen point's place on the camera's plane.</summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), Vector3.forward);
         }
 
         /// <summary>No renderer here: nothing is drawn.</summary>

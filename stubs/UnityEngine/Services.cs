@@ -16,22 +16,29 @@ namespace UnityEngine
 
     public enum KeyCode { Space, LeftShift, RightShift, CapsLock }
 
-    /// <summary>The host sets keys and axes through Engine; a pressed key lasts one frame.</summary>
+    /// <summary>The host sets keys, axes and taps through Engine; a pressed key or a tap lasts one frame.</summary>
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        internal static void Clear() { keysDown.Clear(); }
+        internal static bool mouseDown;
+        internal static Vector3 pointer;
+
+        internal static void Clear()
+        {
+            keysDown.Clear();
+            mouseDown = false;
+        }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
 
-        /// <summary>No touch screen here: the pointer rests at the origin and is never pressed.</summary>
-        public static bool GetMouseButtonDown(int button) { return false; }
+        /// <summary>A tap from the host is the first button.</summary>
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get { return pointer; } }
     }
 
     public static class PlayerPrefs
