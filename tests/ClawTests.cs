@@ -105,11 +105,12 @@ public class ClawTests : GameTest
         Item piggy = OnlyItem(ItemsHandler.ItemTypes.PiggyBank);
         Grab();
         Assert.True(Claw.Txt_TapMe.activeSelf);
-        Vector3 tap = Camera.main.WorldToScreenPoint(piggy.transform.position);
+        Vector3 at = Camera.main.WorldToScreenPoint(piggy.transform.position);
+        string tap = FormattableString.Invariant($"tap {at.x} {at.y}");
         int gold = GameManager.Instance.Gold;
-        Run(FormattableString.Invariant($"tap {tap.x} {tap.y}"), "frames 1");
+        Run(tap, "frames 1");
         Assert.InRange(GameManager.Instance.Gold - gold, 30, 59);
-        for (int i = 1; i < piggy.MaxTaps; i++) Run(FormattableString.Invariant($"tap {tap.x} {tap.y}"), "frames 1");
+        for (int i = 1; i < piggy.MaxTaps; i++) Run(tap, "frames 1");
         Assert.True(piggy == null);
         Assert.False(Claw.Txt_TapMe.activeSelf);
     }

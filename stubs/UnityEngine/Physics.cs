@@ -79,16 +79,10 @@ namespace UnityEngine
 
     public class Collider2D : Component { }
 
+    /// <summary>Every ray here runs along +z, so only its origin is kept.</summary>
     public struct Ray
     {
         public Vector3 origin;
-        public Vector3 direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction;
-        }
     }
 
     public struct RaycastHit

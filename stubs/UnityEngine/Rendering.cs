@@ -109,15 +109,10 @@ namespace UnityEngine
             return new Vector3(p.x * PixelsPerUnit + Screen.width / 2, p.y * PixelsPerUnit + Screen.height / 2, p.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return transform.position + new Vector3((position.x - Screen.width / 2) / PixelsPerUnit, (position.y - Screen.height / 2) / PixelsPerUnit, position.z);
-        }
-
         /// <summary>The camera looks along +z: the ray starts at the screen point's place on the camera's plane.</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), Vector3.forward);
+            return new Ray { origin = transform.position + new Vector3((position.x - Screen.width / 2) / PixelsPerUnit, (position.y - Screen.height / 2) / PixelsPerUnit, 0) };
         }
 
         /// <summary>No renderer here: nothing is drawn.</summary>
