@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5 and 6: the claw's grab, and what a caught item becomes by its type.</summary>
+/// <summary>The claw's grab, and what a caught item becomes by its type.</summary>
 public class ClawTests : GameTest
 {
     ClawHandler Claw { get { return ClawHandler.Instance; } }

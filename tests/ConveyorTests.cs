@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Job 9: the conveyor mode's eggs ride the belt to its end; a stopped belt carries nothing.</summary>
+/// <summary>The conveyor mode's eggs ride the belt to its end; a stopped belt carries nothing.</summary>
 public class ConveyorTests : GameTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 23 and 24: the visual effects, the camera shakes and the sounds.</summary>
+/// <summary>The visual effects, the camera shakes and the sounds.</summary>
 public class EffectTests : GameTest
 {
     T First<T>() where T : Component { return (T)Object.FindObjectsOfType(typeof(T), true)[0]; }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using EventTypes = RandomEvents.RandomEventTypes;
 
-/// <summary>Jobs 10 and 11: running mode's walking eggs, and the random events.</summary>
+/// <summary>Running mode's walking eggs, and the random events.</summary>
 public class EventTests : GameTest
 {
     RandomEvents Events { get { return RandomEvents.Instance; } }

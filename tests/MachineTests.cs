@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Types = ItemsHandler.ItemTypes;
 
-/// <summary>Job 8: the machine's contents, their saving, and its resets.</summary>
+/// <summary>The machine's contents, their saving, and its resets.</summary>
 public class MachineTests : GameTest
 {
     ItemsHandler Machine { get { return ItemsHandler.Instance; } }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Modes = GameModeHandler.GameModes;
 
-/// <summary>Jobs 3 and 22: switching modes from the menu, and the popups.</summary>
+/// <summary>Switching modes from the menu, and the popups.</summary>
 public class MenuTests : GameTest
 {
     GameModeHandler Handler { get { return GameModeHandler.Instance; } }

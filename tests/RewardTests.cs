@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12 to 15: the present library, the puzzle, the speed grab and the skins.</summary>
+/// <summary>The present library, the puzzle, the speed grab and the skins.</summary>
 public class RewardTests : GameTest
 {
     [Fact]

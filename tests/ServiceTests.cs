@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17 to 21: settings, notifications, sharing, remote config, rating and more games.</summary>
+/// <summary>Settings, notifications, sharing, remote config, rating and more games.</summary>
 public class ServiceTests : GameTest
 {
     SettingsMenu Settings { get { return (SettingsMenu)UnityEngine.Object.FindObjectsOfType(typeof(SettingsMenu), true)[0]; } }

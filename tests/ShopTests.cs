@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Job 16: the shop's store purchases, reward videos and interstitials.</summary>
+/// <summary>The shop's store purchases, reward videos and interstitials.</summary>
 public class ShopTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Types = ItemsHandler.ItemTypes;
 
-/// <summary>Job 7: slots hatch eggs into presents or gold, opened early for gold or a video, bought with diamonds.</summary>
+/// <summary>Slots hatch eggs into presents or gold, opened early for gold or a video, bought with diamonds.</summary>
 public class SlotTests : GameTest
 {
     ItemSlotsHandler Slots { get { return ItemSlotsHandler.Instance; } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 2: loading into the game, and balances kept over starts.</summary>
+/// <summary>Loading into the game, and balances kept over starts.</summary>
 public class StartTests : GameTest
 {
     string Screen() { return After(() => Run("show")); }

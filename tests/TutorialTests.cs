@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using States = TutorialHandler.TutorialStates;
 
-/// <summary>Job 4: the tutorial on a fresh start, each step moving the arrow on.</summary>
+/// <summary>The tutorial on a fresh start, each step moving the arrow on.</summary>
 public class TutorialTests : GameTest
 {
     TutorialHandler Tutorial { get { return TutorialHandler.Instance; } }
