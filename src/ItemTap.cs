@@ -34,9 +34,8 @@ public class ItemTap : MonoBehaviour {
     }
 
     private void OnEnable() {
-        // The cast to 0 is the EggStealer value. The null check covers enabling before
-        // ClawHandler's Awake has run.
-        if ((int)ThisItem == 0 && ClawHandler.Instance != null) {
+        // The null check covers enabling before ClawHandler's Awake has run.
+        if (ThisItem == ThisItems.EggStealer && ClawHandler.Instance != null) {
             ClawHandler.Instance.Txt_TapMe.SetActive(true);
         }
 
@@ -44,7 +43,7 @@ public class ItemTap : MonoBehaviour {
     }
 
     public void Tapped() {
-        if ((int)ThisItem == 0) {
+        if (ThisItem == ThisItems.EggStealer) {
             ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Star, UnityEngine.Random.Range(5, 10), PopupHandler.Instance.PresentPopup_Image.rectTransform.position, null, 0f);
 
             EZCameraShake.CameraShaker.Instance.Shake(EZCameraShake.CameraShakePresets.SmallBump);

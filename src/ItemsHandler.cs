@@ -179,7 +179,7 @@ public class ItemsHandler : MonoBehaviour
 			}
 
 			
-			/////DELETE ALL THE ACTUAL WORMS IN THE MACHINE
+			/////DELETE ALL THE ACTUAL ITEMS IN THE MACHINE
 			for (int i = 0; i < ItemsInMachine.Count; i++)
 			{
 				if(ItemsInMachine[i] != null)
@@ -235,7 +235,7 @@ public class ItemsHandler : MonoBehaviour
 	{
 		itemClass CurrentItem = GetItem(Itype);
 		
-		Item tempItem = Instantiate(CurrentItem.ItemPrefab, Pos, transform.rotation) as Item;
+		Item tempItem = Instantiate(CurrentItem.ItemPrefab, Pos, transform.rotation);
 		tempItem.ItemImage = CurrentItem.GetRandomSprite();
 		tempItem.SpriteID = CurrentItem.GetSpriteID(tempItem.ItemImage);
 

@@ -50,7 +50,7 @@ public class ParticleHandler : MonoBehaviour
         {
             // Integer division: 360 / 15 gives 24 degrees per step. Amount must be nonzero, or
             // this throws; Amount 0 only skips the loop.
-            float num = (float)(360 / Amount);
+            float AngleStep = 360 / Amount;
             // Compares the loop index, not CurrentParticle, so a burst uses at most
             // Particles.Length particles; later iterations only wrap the index.
             if (i < this.Particles.Length)
@@ -80,7 +80,7 @@ public class ParticleHandler : MonoBehaviour
                 }
                 // The angle comes from the burst index i, so with Amount 15 the fourth particle
                 // turns 24*4 = 96 degrees plus a random offset of -10 to 9.
-                this.Particles[this.CurrentParticle].Tr.Rotate(0f, 0f, num * (float)(i + 1) + (float)UnityEngine.Random.Range(-10, 10));
+                this.Particles[this.CurrentParticle].Tr.Rotate(0f, 0f, AngleStep * (i + 1) + UnityEngine.Random.Range(-10, 10));
                 this.Particles[this.CurrentParticle].gameObject.SetActive(true);
                 this.CurrentParticle++;
             }
