@@ -37,7 +37,7 @@ public class NotificationsHandler : MonoBehaviour {
         Instance.AddNotification(12, "Your eggs are waiting!", "Play now and claim your new presents!", "Group_PlayAgain", temp);
 
         // A stored value of 1 means notifications are turned off.
-        UseNotifications = PlayerPrefs.GetInt("UseNotifications", 0) == 1 ? false : true;
+        UseNotifications = PlayerPrefs.GetInt("UseNotifications", 0) != 1;
         if (!UseNotifications) {
             CancelAllNotifications();
         }
@@ -53,7 +53,6 @@ public class NotificationsHandler : MonoBehaviour {
 
         for (int i = 0; i < Notifications.Length; i++) {
             TimeSpan TimeLeft = DateTime.Now.Subtract(Notifications[i].FinTime);
-            int Seconds = (int)Mathf.Abs((float)TimeLeft.TotalSeconds);
 
             int TotalSeconds = (int)TimeLeft.TotalSeconds;
 
@@ -75,10 +74,7 @@ public class NotificationsHandler : MonoBehaviour {
         if (UseNotifications) {
             CancelNotification(ID);
 
-            int RandomID = ID;
-            string mTitle = Title;
-            string mMessage = Body;
-            int mSeconds = (int)Mathf.Abs((float)Seconds);
+            int mSeconds = Mathf.Abs(Seconds);
             int mMinutes = 0;
             int mHours = 0;
 
@@ -93,8 +89,8 @@ public class NotificationsHandler : MonoBehaviour {
 
             TimeSpan mTime = new TimeSpan(mHours, mMinutes, mSeconds);
 
-            NotificationBuilder builder = new NotificationBuilder(RandomID, mTitle, mMessage);
-            builder.setTicker(mTitle)
+            NotificationBuilder builder = new NotificationBuilder(ID, Title, Body);
+            builder.setTicker(Title)
                 .setDelay(mTime)
                 .setAutoCancel(true)
                 .setGroup(Group);

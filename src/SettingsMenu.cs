@@ -61,7 +61,7 @@ public class SettingsMenu : MonoBehaviour
             PlayerPrefs.SetInt("MuteAudio", 0);
 
         // Reads the saved value back so the mute state matches what was stored.
-        SoundManager.Instance.Mute((PlayerPrefs.GetInt("MuteAudio", 0) == 1)?true:false);
+        SoundManager.Instance.Mute(PlayerPrefs.GetInt("MuteAudio", 0) == 1);
         CheckButtons();
     }
 
@@ -77,7 +77,7 @@ public class SettingsMenu : MonoBehaviour
         else
             PlayerPrefs.SetInt("UseNotifications", 0);
 
-        NotificationsHandler.Instance.UseNotifications = (PlayerPrefs.GetInt("UseNotifications", 0) == 1) ? false : true;
+        NotificationsHandler.Instance.UseNotifications = PlayerPrefs.GetInt("UseNotifications", 0) != 1;
         CheckButtons();
     }
 }

@@ -41,7 +41,7 @@ public class SoundManager : MonoBehaviour {
 		AS = GetComponent<AudioSource>();
 
         // Mute is saved as 1 under "MuteAudio".
-        Muted = PlayerPrefs.GetInt("MuteAudio", 0) == 1 ? true : false;
+        Muted = PlayerPrefs.GetInt("MuteAudio", 0) == 1;
         // When not muted this reaches PlayMusic, which reads RandomEvents.Instance, so that must
         // already be set here.
         Mute(Muted);
