@@ -202,7 +202,7 @@ public class ItemSlotsHandler : MonoBehaviour {
     /// exists; it still returns true if the item has no prefab and nothing was placed.
     /// </summary>
     public bool AddItemToSlot(ItemsHandler.ItemTypes IType, Item ItemInClaw = null) {
-        bool QuestStatus = false;
+        bool FoundSlot = false;
 
         for (int i = 0; i < ItemSlots.Length; i++) {
             if (!ItemSlots[i].SlotLocked && !ItemSlots[i].HasItem) {
@@ -255,12 +255,12 @@ public class ItemSlotsHandler : MonoBehaviour {
                     NotificationsHandler.Instance.AddNotification(i, "Your egg is ready!", "An egg is ready, open it up and claim your present!", "Group_Eggs", objFinishTime);
                 }
 
-                QuestStatus = true;
+                FoundSlot = true;
                 break;
             }
         }
 
-        return QuestStatus;
+        return FoundSlot;
     }
 
     /// <summary>
@@ -388,9 +388,9 @@ public class ItemSlotsHandler : MonoBehaviour {
 
             TutorialHandler.Instance.NextTutorialStage(TutorialHandler.TutorialStates.InstantOpen);
 
-            Vector3 temp = Camera.main.WorldToScreenPoint(Btn_OpenNowGold.GetComponent<RectTransform>().anchoredPosition);
+            Vector3 ScreenPos = Camera.main.WorldToScreenPoint(Btn_OpenNowGold.GetComponent<RectTransform>().anchoredPosition);
 
-            ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Gold, UnityEngine.Random.Range(5, 15), new Vector2(temp.x, temp.y), GameManager.Instance.UI_Gold, 0f);
+            ParticleHandler.Instance.ShowParticles(ParticleHandler.sprites.Gold, UnityEngine.Random.Range(5, 15), new Vector2(ScreenPos.x, ScreenPos.y), GameManager.Instance.UI_Gold, 0f);
         }
         else {
             Debug.Log("Not enough Gold!");
@@ -443,7 +443,7 @@ public class ItemSlotsHandler : MonoBehaviour {
                 GameManager.Instance.AddDiamond(-ItemSlots[SelectedSlot].SlotPrice);
 
                 FirebaseAnalytics.LogEvent("Currency", new Parameter[]{
-                   new Parameter("Slots", "Unlock slot_" + SelectedSlot + "_price_" + ItemSlots[SelectedSlot].SlotPrice.ToString() + string.Empty),
+                   new Parameter("Slots", "Unlock slot_" + SelectedSlot + "_price_" + ItemSlots[SelectedSlot].SlotPrice),
                });
 
                 ItemSlots[SelectedSlot].SlotLocked = false;

@@ -293,12 +293,12 @@ public class PopupHandler : MonoBehaviour
         }
         // Claim price is ten per remaining minute with a floor of 50: 3 minutes gives 30, shown as
         // 50; 12 minutes gives 120.
-        int num = ItemSlotsHandler.Instance.ItemSlots[ItemSlotsHandler.Instance.SelectedSlot].MinutesLeft * 10;
-        if (num < 50)
+        int ClaimPrice = ItemSlotsHandler.Instance.ItemSlots[ItemSlotsHandler.Instance.SelectedSlot].MinutesLeft * 10;
+        if (ClaimPrice < 50)
         {
-            num = 50;
+            ClaimPrice = 50;
         }
-        this.ItemPopup_ClaimPrice.text = num.ToString();
+        this.ItemPopup_ClaimPrice.text = ClaimPrice.ToString();
         // HidePresentPopup also advances the tutorial's ClosePresentPop stage each time this popup
         // opens.
         this.HidePresentPopup();
