@@ -91,6 +91,5 @@ public class ParticleHandler : MonoBehaviour
                 this.CurrentParticle = 0;
             }
         }
-        yield break;
     }
 }

@@ -159,7 +159,6 @@ public class PopupHandler : MonoBehaviour
         this.OpenLootCrate.GetComponent<Animator>().SetTrigger("Reset");
         this.OpenEggGo.SetActive(false);
         this.OpenLootCrate.SetActive(false);
-        yield break;
     }
 
     public void DelayedHidePresentPop()
