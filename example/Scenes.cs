@@ -166,7 +166,8 @@ public static class Scenes
         var claw = BuildClaw(modes);
         Add<ShareHandler>("ShareHandler");
 
-        // Decoration: a camera that renders once, shakes by distance and in a trigger zone, and an image that swaps its sprite.
+        // Decoration: a camera that renders once, shakes by distance and in a trigger zone, and an
+        // image that swaps its sprite.
         Add<Camera>("RenderOnceCamera").gameObject.AddComponent<RenderOnce>();
         var near = Add<ShakeByDistance>("ShakeByDistance", null, new Vector3(-40, 2, 0));
         near.Player = claw.ClawBase.gameObject;
@@ -225,7 +226,8 @@ public static class Scenes
             button.PurchasedText = Label(product + "_Bought", button.transform, "BOUGHT").gameObject;
         }
 
-        // The settings menu's four buttons hold an off and an on sprite; SettingsMenu picks the one shown.
+        // The settings menu's four buttons hold an off and an on sprite; SettingsMenu picks the
+        // one shown.
         popups.SettingsMenuPop = Make("SettingsMenuPop", root);
         var settings = popups.SettingsMenuPop.AddComponent<SettingsMenu>();
         settings.Btn_AudioON = SwapButton("Btn_AudioON", settings.transform);
